@@ -47,7 +47,7 @@ public partial class Accessors
                     // Zero-extension versus sign-extension: -1 gives 4294967295 or -1.
                     return asUnsigned ? (long)(uint)this.intValue : (long)this.intValue;
                 case System.TypeCode.UInt64:
-                    return asUnsigned ? (uint)this.intValue : checked((uint)this.intValue);
+                    return asUnsigned ? (ulong)(uint)this.intValue : checked((ulong)this.intValue);
                 case System.TypeCode.Double:
                     // Same choice as for Int64. The unsigned path turns -1 into 4294967295.0.
                     return asUnsigned ? (double)(uint)this.intValue : (double)this.intValue;

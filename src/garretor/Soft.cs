@@ -1,6 +1,5 @@
 using System.Management;
 using System.Windows.Forms;
-using garretor.Class;
 
 namespace garretor
 {

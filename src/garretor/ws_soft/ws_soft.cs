@@ -56,6 +56,11 @@ namespace garretor.ws_soft
     public class RUCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RUCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -65,6 +70,11 @@ namespace garretor.ws_soft
     public class RU2CompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RU2CompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -74,6 +84,11 @@ namespace garretor.ws_soft
     public class RCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -83,6 +98,11 @@ namespace garretor.ws_soft
     public class R2CompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal R2CompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -92,6 +112,11 @@ namespace garretor.ws_soft
     public class CCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal CCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -101,6 +126,11 @@ namespace garretor.ws_soft
     public class LCCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal LCCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -110,6 +140,11 @@ namespace garretor.ws_soft
     public class LCSCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal LCSCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -119,6 +154,11 @@ namespace garretor.ws_soft
     public class OffLineCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal OffLineCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -128,6 +168,11 @@ namespace garretor.ws_soft
     public class MPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal MPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -137,6 +182,11 @@ namespace garretor.ws_soft
     public class FPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal FPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -146,6 +196,11 @@ namespace garretor.ws_soft
     public class CheckVersionCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal CheckVersionCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -155,6 +210,11 @@ namespace garretor.ws_soft
     public class GTCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal GTCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -164,6 +224,11 @@ namespace garretor.ws_soft
     public class IPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal IPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]

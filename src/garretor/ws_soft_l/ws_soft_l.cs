@@ -55,6 +55,11 @@ namespace garretor.ws_soft_l
     public class RUCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RUCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -64,6 +69,11 @@ namespace garretor.ws_soft_l
     public class RU2CompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RU2CompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -73,6 +83,11 @@ namespace garretor.ws_soft_l
     public class RCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal RCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -82,6 +97,11 @@ namespace garretor.ws_soft_l
     public class R2CompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal R2CompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -91,6 +111,11 @@ namespace garretor.ws_soft_l
     public class CCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal CCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -100,6 +125,11 @@ namespace garretor.ws_soft_l
     public class LCCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal LCCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -109,6 +139,11 @@ namespace garretor.ws_soft_l
     public class LCSCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal LCSCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -118,6 +153,11 @@ namespace garretor.ws_soft_l
     public class OffLineCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal OffLineCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -127,6 +167,11 @@ namespace garretor.ws_soft_l
     public class MPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal MPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -136,6 +181,11 @@ namespace garretor.ws_soft_l
     public class FPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal FPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -145,6 +195,11 @@ namespace garretor.ws_soft_l
     public class CheckVersionCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal CheckVersionCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -154,6 +209,11 @@ namespace garretor.ws_soft_l
     public class GTCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal GTCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
@@ -163,6 +223,11 @@ namespace garretor.ws_soft_l
     public class IPCompletedEventArgs : AsyncCompletedEventArgs
     {
         private object[] results;
+
+        internal IPCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        {
+            this.results = results;
+        }
     }
 
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
