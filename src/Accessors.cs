@@ -362,7 +362,7 @@ public partial class Accessors
                     // at the uint step, before the narrowing to sbyte.
                     return asUnsigned ? checked((sbyte)(uint)this.floatValue) : checked((sbyte)this.floatValue);
                 case System.TypeCode.Byte:
-                    // asUnsigned is ignored for unsigned and Int32 targets. Negative input throws
+                    // asUnsigned is ignored for unsigned, Int32 and Int64 targets. Negative input throws
                     // for unsigned targets in any case.
                     return checked((byte)this.floatValue);
                 case System.TypeCode.Int16:
@@ -373,6 +373,8 @@ public partial class Accessors
                     return checked((int)this.floatValue);
                 case System.TypeCode.UInt32:
                     return checked((uint)this.floatValue);
+                case System.TypeCode.Int64:
+                    return checked((long)this.floatValue);
                 case System.TypeCode.UInt64:
                     return checked((ulong)this.floatValue);
             }
@@ -406,9 +408,7 @@ public partial class Accessors
 
         public override void SetObject(object value)
         {
-            // This is a direct unbox, so only a boxed double is accepted. A boxed float or int
-            // throws InvalidCastException, unlike SingleValue.SetObject, which converts its input.
-            this.doubleValue = (double)value;
+            this.doubleValue = System.Convert.ToDouble(value);
         }
 
         public override bool AsBoolean()

@@ -135,6 +135,10 @@ public class AccessorsTests
         Assert.Throws<OverflowException>(() => Call(Int64(-1), "ConvertTo", typeof(long), true));
         Assert.Throws<OverflowException>(() => Call(Operand("SingleValue", float.NaN), "ConvertTo", typeof(int), false));
         Assert.Equal(new IntPtr(3), Call(Operand("SingleValue", 3.7f), "ConvertTo", typeof(IntPtr), false));
+        Assert.Equal(-3L, Call(Operand("SingleValue", -3.7f), "ConvertTo", typeof(long), false));
+        object doubleOperand = Operand("DoubleValue", 0.0);
+        Call(doubleOperand, "SetObject", 2);
+        Assert.Equal(2.0, Value(doubleOperand));
         Assert.Throws<ArgumentException>(() => Call(Int32(1), "ConvertTo", typeof(string), false));
         Assert.Throws<InvalidOperationException>(() => Call(Operand("MethodBaseAccessor", MethodBase.GetCurrentMethod()), "ConvertTo", typeof(int), false));
         Assert.Equal(4294967295UL, Call(Int32(-1), "AsUInt64"));
