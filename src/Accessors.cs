@@ -362,8 +362,8 @@ public partial class Accessors
                     // at the uint step, before the narrowing to sbyte.
                     return asUnsigned ? checked((sbyte)(uint)this.floatValue) : checked((sbyte)this.floatValue);
                 case System.TypeCode.Byte:
-                    // asUnsigned is ignored for unsigned, Int32 and Int64 targets. Negative input throws
-                    // for unsigned targets in any case.
+                    // asUnsigned is ignored for unsigned, Int32 and Int64 targets. Negative input
+                    // throws for unsigned targets in any case.
                     return checked((byte)this.floatValue);
                 case System.TypeCode.Int16:
                     return asUnsigned ? checked((short)(uint)this.floatValue) : checked((short)this.floatValue);
