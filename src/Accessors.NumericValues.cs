@@ -3,14 +3,14 @@ public partial class Accessors
     private sealed partial class Int32Value : Accessors.BoxBase
     {
         /// <summary>
-        /// Converts the stored int to the type given by from and boxes the result. With asUnsigned
+        /// Converts the stored int to the given type and boxes the result. With asUnsigned
         /// the 32 bits are first read as a uint, so -1 becomes 4294967295. Checked casts throw
         /// OverflowException when the value does not fit, and target types not handled here throw
         /// ArgumentException.
         /// </summary>
-        public override object ConvertTo(System.Type from, bool asUnsigned)
+        public override object ConvertTo(System.Type type, bool asUnsigned)
         {
-            if (from == typeof(System.IntPtr)) {
+            if (type == typeof(System.IntPtr)) {
                 if (System.IntPtr.Size == 4) {
                     // In a 32-bit process the unsigned reading must still fit in an int. So -1,
                     // read as 4294967295, throws instead of wrapping back to -1.
@@ -22,13 +22,13 @@ public partial class Accessors
                 long value64 = asUnsigned ? (long)(uint)this.intValue : this.intValue;
                 return new System.IntPtr(value64);
             }
-            if (from == typeof(System.UIntPtr)) {
+            if (type == typeof(System.UIntPtr)) {
                 // Without asUnsigned a negative value throws. With it the bits are reinterpreted,
                 // so -2 becomes 4294967294.
                 uint pointerValue = asUnsigned ? (uint)this.intValue : checked((uint)this.intValue);
                 return new System.UIntPtr(pointerValue);
             }
-            switch (System.Type.GetTypeCode(from)) {
+            switch (System.Type.GetTypeCode(type)) {
                 case System.TypeCode.SByte:
                     // The unsigned reading makes any negative value too large for sbyte, so -1
                     // throws here, while the signed path returns -1.
@@ -186,20 +186,20 @@ public partial class Accessors
             return new System.UIntPtr((ulong)((System.UIntPtr.Size == 4) ? ((uint)this.longValue) : this.longValue));
         }
 
-        public override object ConvertTo(System.Type from, bool asUnsigned)
+        public override object ConvertTo(System.Type type, bool asUnsigned)
         {
-            if (from == typeof(System.IntPtr)) {
+            if (type == typeof(System.IntPtr)) {
                 // In a 32-bit process the IntPtr constructor itself throws OverflowException
                 // outside int range. With asUnsigned, negative values also throw, because they
                 // exceed long once read as ulong.
                 long value = asUnsigned ? checked((long)(ulong)this.longValue) : this.longValue;
                 return new System.IntPtr(value);
             }
-            if (from == typeof(System.UIntPtr)) {
+            if (type == typeof(System.UIntPtr)) {
                 ulong pointerValue = asUnsigned ? (ulong)this.longValue : checked((ulong)this.longValue);
                 return new System.UIntPtr(pointerValue);
             }
-            switch (System.Type.GetTypeCode(from)) {
+            switch (System.Type.GetTypeCode(type)) {
                 case System.TypeCode.SByte:
                     return asUnsigned ? checked((sbyte)(ulong)this.longValue) : checked((sbyte)this.longValue);
                 case System.TypeCode.Byte:
@@ -345,18 +345,18 @@ public partial class Accessors
             return new System.UIntPtr(value);
         }
 
-        public override object ConvertTo(System.Type from, bool asUnsigned)
+        public override object ConvertTo(System.Type type, bool asUnsigned)
         {
-            if (from == typeof(System.IntPtr)) {
+            if (type == typeof(System.IntPtr)) {
                 // Checked: NaN, infinity and out-of-range values throw OverflowException, while
                 // fractions are truncated, so 3.7 gives 3. asUnsigned has no effect for pointer
                 // targets.
                 return new System.IntPtr(checked((long)this.floatValue));
             }
-            if (from == typeof(System.UIntPtr)) {
+            if (type == typeof(System.UIntPtr)) {
                 return new System.UIntPtr(checked((ulong)this.floatValue));
             }
-            switch (System.Type.GetTypeCode(from)) {
+            switch (System.Type.GetTypeCode(type)) {
                 case System.TypeCode.SByte:
                     // The whole expression is checked, so with asUnsigned a negative float throws
                     // at the uint step, before the narrowing to sbyte.

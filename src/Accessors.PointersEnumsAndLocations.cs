@@ -230,9 +230,9 @@ public partial class Accessors
             return pointer.ToPointer();
         }
 
-        public override object ConvertTo(Type type, bool isChecked)
+        public override object ConvertTo(Type type, bool asUnsigned)
         {
-            return inner.ConvertTo(type, isChecked);
+            return inner.ConvertTo(type, asUnsigned);
         }
     }
 
@@ -359,9 +359,9 @@ public partial class Accessors
             return unsignedPointer.ToPointer();
         }
 
-        public override object ConvertTo(Type type, bool isChecked)
+        public override object ConvertTo(Type type, bool asUnsigned)
         {
-            return inner.ConvertTo(type, isChecked);
+            return inner.ConvertTo(type, asUnsigned);
         }
     }
 
@@ -516,9 +516,9 @@ public partial class Accessors
             return new UIntPtr(value);
         }
 
-        public override object ConvertTo(Type type, bool isChecked)
+        public override object ConvertTo(Type type, bool asUnsigned)
         {
-            return inner.ConvertTo(type, isChecked);
+            return inner.ConvertTo(type, asUnsigned);
         }
     }
 
