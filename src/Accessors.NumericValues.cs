@@ -174,7 +174,7 @@ public partial class Accessors
             if (System.IntPtr.Size != 4) {
                 value = this.longValue;
             } else {
-                value = (long)((int)this.longValue);
+                value = (int)this.longValue;
             }
             return new System.IntPtr(value);
         }
@@ -329,7 +329,7 @@ public partial class Accessors
             } else {
                 // In a 32-bit process the value is truncated to int first so the IntPtr
                 // constructor gets an int-range value.
-                value = (long)((int)this.floatValue);
+                value = (int)this.floatValue;
             }
             return new System.IntPtr(value);
         }
@@ -482,7 +482,7 @@ public partial class Accessors
             } else {
                 // In a 32-bit process the value is truncated to int first so the IntPtr
                 // constructor gets an int-range value.
-                value = (long)((int)this.doubleValue);
+                value = (int)this.doubleValue;
             }
             return new System.IntPtr(value);
         }

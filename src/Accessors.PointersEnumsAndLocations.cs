@@ -66,8 +66,7 @@ public partial class Accessors
             il.Emit(OpCodes.Conv_U);
             il.Emit(OpCodes.Ret);
             // Invoke boxes the native-sized result, which is then unboxed as UIntPtr.
-            object result = method.Invoke(null, new object[] { array, index });
-            return (UIntPtr)result;
+            return (UIntPtr)method.Invoke(null, new object[] { array, index });
         }
     }
 
